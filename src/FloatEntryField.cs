@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FloatEntryField : MonoBehaviour {
+
+	public Text FieldValue;
+	public void SetValue(float val)
+	{
+		FieldValue.text = val.ToString();
+
+	}
+	
+	public float GetValue()
+	{
+		float value = float.Parse(FieldValue.text);
+		return value;
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class IntEntryField : MonoBehaviour {
+
+	public Text FieldValue;
+	public void SetValue(int val)
+	{
+		FieldValue.text = val.ToString();
+		
+	}
+	
+	public int GetValue()
+	{
+		int value = int.Parse(FieldValue.text);
+		return value;
+	}
+}
