@@ -13,6 +13,7 @@ public sealed class Run : IDisposable
 	readonly StringWriter output = new StringWriter();
 	readonly TextWriter console = Console.Out;
 	readonly bool ownsFolder;
+	bool ended;
 	public readonly string Folder;
 
 	public static string NewFolder() { return Directory.CreateTempSubdirectory("run").FullName; }
@@ -38,7 +39,7 @@ public sealed class Run : IDisposable
 	public string Do(params string[] commands)
 	{
 		int from = output.GetStringBuilder().Length;
-		foreach (string command in commands) Host.Run(command);
+		foreach (string command in commands) ended |= !Host.Run(command);
 		return output.ToString().Substring(from);
 	}
 
@@ -46,8 +47,10 @@ public sealed class Run : IDisposable
 	public string Printed { get { return output.ToString(); } }
 	public T Find<T>(string name) where T : Component { return Host.Find<T>(name); }
 
+	/// <summary>The run ends as the user ends it: the app quits, unless it already has.</summary>
 	public void Dispose()
 	{
+		if (!ended) Host.Run("quit");
 		Console.SetOut(console);
 		Assert.DoesNotContain("Exception", output.ToString());
 		if (ownsFolder) Directory.Delete(Folder, true);
