@@ -82,7 +82,7 @@ public class PlayTests
 		return opponent;
 	}
 
-	static Run Intercepted(Action before = null)
+	internal static Run Intercepted(Action before = null)
 	{
 		Run run = new Run(before: before);
 		run.Do("click Play");
