@@ -386,9 +386,9 @@ namespace UnityEngine
 			get
 			{
 				string path = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
-				return string.IsNullOrEmpty(path)
-					? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "soccer-game", "playerprefs.json")
-					: path;
+				string data = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+				if (!string.IsNullOrEmpty(path)) return path;
+				return Path.Combine(string.IsNullOrEmpty(data) ? Path.GetTempPath() : data, "soccer-game", "playerprefs.json");
 			}
 		}
 

@@ -275,4 +275,20 @@ public class PlayTests
 			Assert.Contains("the game quit", run.Do("back"));
 		}
 	}
+
+	[Fact]
+	public void TheFollowCameraTracksTheBallWithinItsClamp()
+	{
+		using (Run run = new Run(before: () => Globals.SetFollowCamera(true)))
+		{
+			run.Do("click Play");
+			ClearPitch(run);
+			KickWhen(run, () => Aim(run) > 59);
+			run.Do("wait 0.5");
+			Vector3 ball = At(run, "Ball");
+			Assert.Equal(new Vector3(Mathf.Max(ball.x, -1.56f), ball.y + 1.2f, -10), At(run, "Main Camera"));
+			run.Do("wait 1.5");
+			Assert.Equal(-1.56f, At(run, "Main Camera").x);
+		}
+	}
 }
