@@ -416,7 +416,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Values[key] = "i:" + value.ToString(CultureInfo.InvariantCulture); }
 		public static void SetFloat(string key, float value) { Values[key] = "f:" + value.ToString("R", CultureInfo.InvariantCulture); }
 		public static void SetString(string key, string value) { Values[key] = "s:" + value; }
-		public static void DeleteAll() { Values.Clear(); }
 
 		public static void Save()
 		{

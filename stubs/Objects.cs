@@ -122,8 +122,7 @@ namespace UnityEngine
 		public Vector3 localScale = new Vector3(1, 1, 1);
 		public Vector3 localEulerAngles;
 
-		public Transform parent { get { return _parent; } set { SetParent(value); } }
-		public int childCount { get { return children.Count; } }
+		public Transform parent { get { return _parent; } }
 
 		/// <summary>World space: a child's position is its parent's plus its own.</summary>
 		public Vector3 position

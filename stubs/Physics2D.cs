@@ -6,13 +6,12 @@ namespace UnityEngine
 {
 	public sealed class Rigidbody2D : Component
 	{
-		const float SleepSpeed = 0.05f, SleepTime = 0.5f, FixedStep = 0.02f;
+		const float SleepSpeed = 0.05f, SleepTime = 0.5f, FixedStep = 0.02f, Mass = 1;
 
 		Vector2 _velocity;
 		internal float slowTime;
 
 		public float drag;
-		public float mass = 1;
 
 		public Vector2 velocity
 		{
@@ -23,7 +22,7 @@ namespace UnityEngine
 		/// <summary>F / mass over one fixed step of 0.02 s; wakes the body.</summary>
 		public void AddForce(Vector2 force)
 		{
-			_velocity = _velocity + force * (FixedStep / mass);
+			_velocity = _velocity + force * (FixedStep / Mass);
 			slowTime = 0;
 		}
 

@@ -46,7 +46,6 @@ namespace UnityEngine
 
 	public struct TextGenerationSettings
 	{
-		public Vector2 generationExtents;
 		public int fontSize;
 	}
 
@@ -86,7 +85,7 @@ namespace UnityEngine.UI
 
 		public TextGenerationSettings GetGenerationSettings(Vector2 extents)
 		{
-			return new TextGenerationSettings { generationExtents = extents, fontSize = fontSize };
+			return new TextGenerationSettings { fontSize = fontSize };
 		}
 	}
 
