@@ -61,7 +61,7 @@ namespace UnityEngine
 		{
 			bool was = activeInHierarchy;
 			active = value;
-			if (!was && activeInHierarchy) Engine.AwakeTree(this);
+			if (!was && activeInHierarchy && !Engine.loading && !prefab) Engine.AwakeTree(this);
 		}
 
 		/// <summary>The first component assignable to T.</summary>
