@@ -22,18 +22,28 @@ namespace UnityEngine.Events
 				? Delegate.CreateDelegate(d.GetType(), map[(Object)d.Target], d.Method) : d).ToList();
 			return copy;
 		}
+
+		/// <summary>As in the engine, a listener that throws is logged and the others still run.</summary>
+		protected void Call(params object[] args)
+		{
+			foreach (Delegate d in listeners.ToArray())
+			{
+				try { d.DynamicInvoke(args); }
+				catch (System.Reflection.TargetInvocationException e) { Debug.LogError(e.InnerException.ToString()); }
+			}
+		}
 	}
 
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+		public void Invoke() { Call(); }
 	}
 
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg0); }
+		public void Invoke(T0 arg0) { Call(arg0); }
 	}
 }
 
