@@ -25,7 +25,7 @@ namespace UnityEngine
 		internal static string pendingLevel;
 		static List<Coroutine> coroutines = new List<Coroutine>();
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+		static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
 		/// <summary>Set by Application.Quit; the host ends the run.</summary>
 		public static bool quitRequested { get; internal set; }
@@ -146,7 +146,7 @@ namespace UnityEngine
 		internal static void Invoke(Component target, string message, params object[] args)
 		{
 			MethodInfo method;
-			string key = target.GetType().FullName + "." + message;
+			(Type, string) key = (target.GetType(), message);
 			if (!messages.TryGetValue(key, out method))
 			{
 				for (Type t = target.GetType(); method == null && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
