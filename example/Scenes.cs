@@ -198,7 +198,7 @@ public static class Scenes
 		camera.transform.position = new Vector3(0, 0, -10);
 
 		TapToShoot game = Obj("GameController").AddComponent<TapToShoot>();
-		typeof(TapToShoot).GetField("_enemyKnockbackForce", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(game, 400f);
+		game.EnemyKnockbackForce = 400f;
 		game.mainCamera = camera;
 		game.CameraOffset = new Vector3(0, 1.2f, -10);
 		game.WelcomeOffset = new Vector3(0, 0.5f, 0);

@@ -8,6 +8,10 @@ public class BallsDonated : MonoBehaviour {
 
 	public Text count;
 
+	void Start(){
+		UpdateBallsDonated();
+	}
+
 	public void UpdateBallsDonated(){
 		count.text = PlayerData.GetTotalGoals().ToString();
 		PlayerData.SetBallsDonatedTime(System.DateTime.UtcNow.ToString("o"));

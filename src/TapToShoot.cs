@@ -351,11 +351,6 @@ public class TapToShoot : GameModeType {
 	/// </summary>
 	private void GoToGameOver(bool clearTimer, float timeToWait) {
 		//
-		//send donate stuff to the server
-		//
-		donated.UpdateBallsDonated();
-
-		//
 		//done with the game, play dyin' sound and get game over
 		//
 		bSfx.PlayTripleWhistle();		
@@ -383,6 +378,11 @@ public class TapToShoot : GameModeType {
 
 		PlayerData.AddToTotalGoals(_score);
 		PlayerData.IncrementTotalGames();
+
+		//
+		//send donate stuff to the server
+		//
+		donated.UpdateBallsDonated();
 
 		//
 		//send stuff to flurry

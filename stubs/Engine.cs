@@ -342,7 +342,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SystemLanguage { Chinese, Dutch, English, French, German, Italian, Japanese, Korean, Portuguese, Russian, Spanish, Unknown }
+	public enum SystemLanguage { English, French, German, Italian, Portuguese, Spanish }
 
 	public enum KeyCode { Escape }
 

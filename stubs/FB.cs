@@ -24,9 +24,9 @@ public sealed class FBResult
 
 public static class FB
 {
-	public sealed class User { public string id { get; set; } public string name { get; set; } public bool loggedIn { get; set; } }
-	public sealed class Request { public string id { get; set; } public string from { get; set; } public string to { get; set; } public string message { get; set; } public string data { get; set; } }
-	public sealed class Store
+	sealed class User { public string id { get; set; } public string name { get; set; } public bool loggedIn { get; set; } }
+	sealed class Request { public string id { get; set; } public string from { get; set; } public string to { get; set; } public string message { get; set; } public string data { get; set; } }
+	sealed class Store
 	{
 		public List<User> users { get; set; } = new List<User>();
 		public List<Request> requests { get; set; } = new List<Request>();

@@ -36,10 +36,8 @@ namespace UnityEngine
 	public sealed class Animator : Behaviour
 	{
 		public RuntimeAnimatorController runtimeAnimatorController;
-		/// <summary>No animation plays: the last trigger set is recorded.</summary>
-		public string lastTrigger;
-
-		public void SetTrigger(string name) { lastTrigger = name; }
+		/// <summary>No animation plays.</summary>
+		public void SetTrigger(string name) { }
 	}
 
 	public sealed class Camera : Behaviour

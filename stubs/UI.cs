@@ -88,14 +88,13 @@ namespace UnityEngine.UI
 	public sealed class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 		readonly TextGenerator generator = new TextGenerator();
 
 		public TextGenerator cachedTextGenerator { get { return generator; } }
 
 		public TextGenerationSettings GetGenerationSettings(Vector2 extents)
 		{
-			return new TextGenerationSettings { fontSize = fontSize };
+			return new TextGenerationSettings { fontSize = 14 };
 		}
 	}
 
@@ -105,21 +104,15 @@ namespace UnityEngine.UI
 		public float fillAmount = 1;
 	}
 
-	public class Selectable : MonoBehaviour { }
-
-	public sealed class Button : Selectable
+	public sealed class Button : MonoBehaviour
 	{
-		public class ButtonClickedEvent : UnityEvent { }
-
-		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+		public UnityEvent onClick = new UnityEvent();
 	}
 
-	public sealed class Toggle : Selectable
+	public sealed class Toggle : MonoBehaviour
 	{
-		public class ToggleEvent : UnityEvent<bool> { }
-
 		bool on = true;
-		public ToggleEvent onValueChanged = new ToggleEvent();
+		public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
 
 		/// <summary>A change tells the listeners.</summary>
 		public bool isOn

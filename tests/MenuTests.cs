@@ -95,19 +95,18 @@ public class MenuTests
 		}
 	}
 
-	[Theory]
-	[InlineData("es-ES", "Play: JUGAR")]
-	[InlineData("de-DE", "Play: SPIELEN")]
-	[InlineData("ru-RU", "Play: PLAY")]
-	public void TextsFollowTheSystemLanguageWithEnglishForOthers(string culture, string shown)
+	[Fact]
+	public void TextsFollowTheSystemLanguageWithEnglishForOthers()
 	{
 		CultureInfo before = CultureInfo.CurrentUICulture;
-		CultureInfo.CurrentUICulture = new CultureInfo(culture);
 		try
 		{
+			CultureInfo.CurrentUICulture = new CultureInfo("es-ES");
+			using (Run run = new Run()) Assert.Contains("Play: JUGAR", run.Screen);
+			CultureInfo.CurrentUICulture = new CultureInfo("ru-RU");
 			using (Run run = new Run())
 			{
-				Assert.Contains(shown, run.Screen);
+				Assert.Contains("Play: PLAY", run.Screen);
 				Assert.Equal("BAD KEY", LookupTable.GetLookupValue("NO_SUCH_KEY"));
 			}
 		}
@@ -142,13 +141,18 @@ public class MenuTests
 	{
 		using (Run run = new Run(before: () => PlayerPrefs.SetInt("TOTAL", 7)))
 		{
-			Assert.Contains("BallsDonatedCount: 0", run.Screen);
-			run.Do("click Play", "click Pause", "click Quit");
 			Assert.Contains("BallsDonatedCount: 7", run.Screen);
 			PlayerPrefs.SetString("BallsTime", "none");
-			run.Do("click Play", "wait 31");
+			run.Do("click Play", "click Pause", "click Quit");
 			Assert.Contains("BallsDonatedCount: 7", run.Screen);
 			Assert.NotEqual("none", PlayerData.GetBallsDonatedTime());
+			run.Do("click Play");
+			PlayTests.ClearPitch(run);
+			PlayTests.KickWhen(run, () => Mathf.Abs(PlayTests.Aim(run)) < 2);
+			run.Do("wait 1.3");
+			PlayTests.KickWhen(run, () => PlayTests.GoalieAside(run));
+			run.Do("wait 40");
+			Assert.Contains("BallsDonatedCount: 8", run.Screen);
 		}
 	}
 

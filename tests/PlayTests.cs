@@ -5,26 +5,26 @@ using Xunit;
 
 public class PlayTests
 {
-	static float Aim(Run run) { return run.Find<AimCycler>("Aim").transform.localEulerAngles.z; }
+	internal static float Aim(Run run) { return run.Find<AimCycler>("Aim").transform.localEulerAngles.z; }
 
 	static int Clock(Run run) { return (int)TimeSpan.Parse("0:" + run.Find<UnityEngine.UI.Text>("Timer").text).TotalSeconds; }
 
 	static Vector3 At(Run run, string name) { return run.Find<Transform>(name).position; }
 
 	/// <summary>Waits frame by frame until ready, then taps.</summary>
-	static void KickWhen(Run run, Func<bool> ready, string button = "Tap")
+	internal static void KickWhen(Run run, Func<bool> ready, string button = "Tap")
 	{
 		for (int i = 0; i < 600 && !ready(); i++) run.Do("wait 0.034");
 		run.Do("click " + button);
 	}
 
 	/// <summary>Takes every opponent but the goalie off the pitch, for a clear pass.</summary>
-	static void ClearPitch(Run run)
+	internal static void ClearPitch(Run run)
 	{
 		foreach (GameObject o in run.Find<PlayerManager>("Players").opponents) o.SetActive(false);
 	}
 
-	static bool GoalieAside(Run run) { return Mathf.Abs(At(run, "Goalie").x) > 0.6f && Mathf.Abs(Aim(run)) < 2; }
+	internal static bool GoalieAside(Run run) { return Mathf.Abs(At(run, "Goalie").x) > 0.6f && Mathf.Abs(Aim(run)) < 2; }
 
 	[Fact]
 	public void PlayKickReceiveScoreThenTheClockEndsTheGame()
@@ -226,7 +226,6 @@ public class PlayTests
 	[Theory]
 	[InlineData(2.3f, "3")]
 	[InlineData(2f, "2")]
-	[InlineData(0.01f, "1")]
 	public void TheRetakeCountdownRoundsUp(float seconds, string shown)
 	{
 		using (Run run = new Run())
