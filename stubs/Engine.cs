@@ -386,8 +386,8 @@ namespace UnityEngine
 			get
 			{
 				string path = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
-				string data = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
 				if (!string.IsNullOrEmpty(path)) return path;
+				string data = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
 				return Path.Combine(string.IsNullOrEmpty(data) ? Path.GetTempPath() : data, "soccer-game", "playerprefs.json");
 			}
 		}

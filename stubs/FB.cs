@@ -129,8 +129,8 @@ public static class FB
 	/// <summary>With no recipients, the request goes to every other user who has logged in here.</summary>
 	public static void AppRequest(string message, string[] to = null, string data = "", string title = "", FacebookDelegate callback = null)
 	{
-		Store store = Load();
 		if (!IsLoggedIn) { if (callback != null) callback(new FBResult { Error = "not logged in" }); return; }
+		Store store = Load();
 		List<string> ids = new List<string>();
 		foreach (string recipient in to ?? store.users.Where(u => u.id != UserId).Select(u => u.id).ToArray())
 		{
