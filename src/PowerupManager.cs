@@ -52,14 +52,15 @@ public class PowerupManager : MonoBehaviour {
     		}
 
     		if(Random.Range(0, 100) > (100.0f - Globals.GetTimeItemWeight())){
-    			// spawnedItems is both the count and the pool slot, so a spawn right after a
-    			// pickup can reuse a slot that is still shown.
-    			timeObjects[spawnedItems].SetActive(true);
-    			timeObjects[spawnedItems].transform.position = pos;
+    			// Items are picked up in any order, so the slot is the first one hidden.
+    			int slot = timeObjects.FindIndex(item => !item.activeSelf);
+    			timeObjects[slot].SetActive(true);
+    			timeObjects[slot].transform.position = pos;
     		}
     		else{
-    			powershotObjects[spawnedItems].SetActive(true);
-    			powershotObjects[spawnedItems].transform.position = pos;
+    			int slot = powershotObjects.FindIndex(item => !item.activeSelf);
+    			powershotObjects[slot].SetActive(true);
+    			powershotObjects[slot].transform.position = pos;
     		}
 
     		spawnedItems++;

@@ -46,8 +46,8 @@ public class ResultsData : MonoBehaviour {
 		// form stays whole.
 		string[] splitname = n.Split(' ');
 
-		// An empty first word would make Substring throw.
-		if(splitname.Length == 2){
+		// An empty first word (a leading space) has no initial, so that name stays whole too.
+		if(splitname.Length == 2 && splitname[0].Length > 0){
 			facebookname.text = splitname[0].Substring(0,1) + ". " + splitname[1];
 		}
 		else{

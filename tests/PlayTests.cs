@@ -186,12 +186,17 @@ public class PlayTests
 			GameObject item = Assert.Single(Items(run));
 			Assert.True(Mathf.Abs(item.transform.position.x) >= 0.55f);
 			ClearPitch(run);
+			PowerupManager powerups = run.Find<PowerupManager>("Powerups");
+			powerups.MaybeSpawnAnItem();
 			item.transform.position = new Vector3(0, -2, 0);
 			KickWhen(run, () => Mathf.Abs(Aim(run)) < 2);
 			run.Do("wait 0.2");
-			Assert.Empty(Items(run));
+			Assert.Single(Items(run));
 			Assert.Contains(timer, run.Screen);
 			Assert.Contains(powerShots, run.Screen);
+			// The next spawn takes a hidden item, not the one still shown.
+			powerups.MaybeSpawnAnItem();
+			Assert.Equal(2, Items(run).Length);
 		}
 	}
 
