@@ -61,7 +61,7 @@ public class BootSequence : MonoBehaviour {
 
 		// Height is scaled from screen width keeping the first texture's aspect, then centred
 		// vertically; later screens reuse this size.
-		float ar = (float)curTexture.width / (float)curTexture.height;
+		float ar = (float)curTexture.width / curTexture.height;
 		
 		// E.g. 1080 wide with a 2:1 texture gives 540 high.
 		_displayHeight = (int)(_displayWidth / ar);

@@ -12,7 +12,6 @@ public class FloatEntryField : MonoBehaviour {
 	
 	public float GetValue()
 	{
-		float value = float.Parse(FieldValue.text);
-		return value;
+		return float.Parse(FieldValue.text);
 	}
 }

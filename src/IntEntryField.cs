@@ -12,7 +12,6 @@ public class IntEntryField : MonoBehaviour {
 	
 	public int GetValue()
 	{
-		int value = int.Parse(FieldValue.text);
-		return value;
+		return int.Parse(FieldValue.text);
 	}
 }

@@ -147,9 +147,7 @@ public class MenuManager : MonoBehaviour {
 		reshootTimer.text = str;
 
 		// maxVal of zero gives an infinite or NaN fill amount.
-		float frac = val / maxVal;
-		
-		radialTimer.fillAmount = frac;
+		radialTimer.fillAmount = val / maxVal;
 
 	}
 

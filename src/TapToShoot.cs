@@ -651,7 +651,7 @@ public class TapToShoot : GameModeType {
 	}
 
 	//
-	//external functions which we respond to, item 1/2
+	//external functions which we respond to
 	//
 
 	public override bool IsCurrentKicker(GameObject me) {
@@ -753,7 +753,7 @@ public class TapToShoot : GameModeType {
 	}
 
 	//
-	//external functions which we respond to, item 2/2
+	//external functions which we respond to
 	//
 
 	public void FullScreenButton() {
